@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace AppLoader.Helpers
+{
+    static class RarHelper
+    {
+        static string _exePath = null;
+
+        /// <summary>
+        /// rar.exe is expected at bin\rar\rar.exe beside the entry executable.
+        /// </summary>
+        static RarHelper()
+        {
+            var appPath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
+            _exePath = Path.Combine(appPath, "bin","rar","rar.exe");
+        }
+
+        public static void UnZip(string inputFile, string outputDir, string password = null)
+        {
+            Process process = new Process();
+            process.StartInfo.FileName = _exePath;
+            // The output folder gets exactly one trailing backslash, so "C:\out\\" becomes
+            // "C:\out\".
+            process.StartInfo.Arguments = string.Format("x \"{0}\" *.* \"{1}\"", inputFile, outputDir.TrimEnd('\\') + "\\");
+            if (!string.IsNullOrEmpty(password))
+            {
+                process.StartInfo.Arguments += " -p\"" + password + "\"";
+            }
+            process.StartInfo.CreateNoWindow = true;
+            process.StartInfo.RedirectStandardError = true;
+            process.StartInfo.UseShellExecute = false;
+
+            process.Start();
+            // Standard error is read only after the process exits. Any line there fails the call,
+            // and the first line becomes the exception message.
+            process.WaitForExit();
+
+            while (!process.StandardError.EndOfStream)
+            {
+                var line = process.StandardError.ReadLine();
+                throw new System.Exception(line);
+            }
+        }
+
+        public static List<string> GetZipFilePathList(string inputFile, string password = null)
+        {
+            var tempDir = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString());
+            // Extracts into a new GUID-named folder under the temp path and returns only top-level
+            // file names.
+            UnZip(inputFile, tempDir, password);
+
+            var fileList = Directory.GetFiles(tempDir).Select(s => Path.GetFileName(s)).ToList();
+
+            return fileList;
+        }
+
+        public static void TestZipFile(string inputFile, string password = null)
+        {
+        }
+    }
+}
