@@ -1,6 +1,5 @@
 using AppLoader.Down;
 using AppLoader.Helpers;
-using AppLoader.Loader.MethodInvoke;
 using System;
 using System.Diagnostics;
 using System.IO;

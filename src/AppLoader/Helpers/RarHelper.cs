@@ -23,9 +23,9 @@ namespace AppLoader.Helpers
         {
             Process process = new Process();
             process.StartInfo.FileName = _exePath;
-            // The output folder gets exactly one trailing backslash, so "C:\out\\" becomes
+            // The output folder gets exactly one trailing separator, so "C:\out\\" becomes
             // "C:\out\".
-            process.StartInfo.Arguments = string.Format("x \"{0}\" *.* \"{1}\"", inputFile, outputDir.TrimEnd('\\') + "\\");
+            process.StartInfo.Arguments = string.Format("x \"{0}\" *.* \"{1}\"", inputFile, outputDir.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
             if (!string.IsNullOrEmpty(password))
             {
                 process.StartInfo.Arguments += " -p\"" + password + "\"";
