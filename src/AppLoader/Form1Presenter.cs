@@ -527,6 +527,7 @@ namespace AppLoader
 				//解压app.zip文件
 				form1View1.SetStatusText("正在解压");
 				SevenZipHelper.UnZip(localTmpFile, localDirFullPath, password1);
+				DeleteFileNoError(localFile); //删除.appparts文件，启动时不再把它当作要运行的文件
 				HandleAppInitFile(form1View1, localDirFullPath);
 			}
 		}
