@@ -103,10 +103,10 @@ namespace AppLoader.Tests
 
         /// <summary>
         /// Runs AppLoader.exe with the arguments until it ends by itself, or until a message box
-        /// shows: unless answerMessages, the run is ended there. keys are xdotool commands sent
+        /// shows: unless answerMessages, the run is ended there. keys are xdotool commands run
         /// once the first window is shown; until ends the run as soon as the output meets it.
         /// </summary>
-        public Result Run(string arguments, bool answerMessages = false, string keys = null, Func<string, bool> until = null)
+        public Result Run(string arguments, bool answerMessages = false, string[] keys = null, Func<string, bool> until = null)
         {
             var startInfo = new ProcessStartInfo("mono", "--trace=M:System.Windows.Forms.MessageBox:Show,M:System.Windows.Forms.Control:set_Text,M:System.Windows.Forms.ListControl:GetItemText,M:System.Windows.Forms.Form:OnShown \"" + Path.Combine(AppDir, "AppLoader.exe") + "\" " + arguments)
             {
@@ -151,7 +151,8 @@ namespace AppLoader.Tests
                         break;
                     if (keys != null && shownForms > 0)
                     {
-                        Tool("xdotool", keys);
+                        foreach (var key in keys)
+                            Tool("xdotool", key);
                         keys = null;
                     }
                     if (result.Messages.Count > answered)
