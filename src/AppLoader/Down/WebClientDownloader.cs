@@ -18,9 +18,7 @@ namespace AppLoader.Down
 
         public void DownloadFileAsync(Uri address, string file)
         {
-            var dir = Path.GetDirectoryName(file);
-            if (!Directory.Exists(dir))
-                Directory.CreateDirectory(dir);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
 
             var client = new WebClient();
             client.DownloadProgressChanged += (sender, e) => DownloadProgressChanged?.Invoke(this, new MyDownloadProgressChangedEventArgs

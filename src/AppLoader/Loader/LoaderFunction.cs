@@ -91,7 +91,7 @@ namespace AppLoader.Loader
 
             if (!Directory.Exists(dir))
                 return null;
-            var exeFiles = Directory.GetFiles(dir, "*.exe").Where(s => Path.GetFileName(s) != Path.GetFileName(GetAppInitFilePath(dir))).ToArray();
+            var exeFiles = Directory.GetFiles(dir, "*.exe").Where(s => s != GetAppInitFilePath(dir)).ToArray();
             return exeFiles.Length == 1 ? exeFiles[0] : null;
         }
     }
