@@ -295,6 +295,11 @@ namespace AppLoader
 				}
 				else //下载
 				{
+					if (lines.Length < 1)
+					{
+						this.form1View1.ShowErrorMsg("没有可选版本！");
+						Environment.Exit(0);
+					}
 					urlFirstLine = lines[0]; //记录下第一个app版本目录url
 				}
 
@@ -375,6 +380,15 @@ namespace AppLoader
 					};
 					AsyncCallback callBack = (IAsyncResult ar) =>
 					{
+						try
+						{
+							action.EndInvoke(ar);
+						}
+						catch (Exception ex)
+						{
+							this.form1View1.ShowErrorMsg("解压失败，" + ex.Message);
+							Environment.Exit(0);
+						}
                         //最后启动.exe或打开解压目录
                         StartApps();
 					};
@@ -570,9 +584,13 @@ namespace AppLoader
 					LoaderFunction.RunAppInitOrAppLoaderFile(appInitFile);
 
 				}
-				catch (Exception)
+				catch (Exception ex)
                 {
-
+					if (view != null) //下载后初始化失败，则不启动app；FrmBatch 重新初始化时照旧运行
+					{
+						view.ShowErrorMsg("初始化失败，" + ex.Message);
+						Environment.Exit(0);
+					}
                 }
 			}
 		}

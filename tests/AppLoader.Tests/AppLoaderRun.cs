@@ -90,6 +90,15 @@ namespace AppLoader.Tests
         }
 
         /// <summary>
+        /// Writes 2000 small .txt files: enough for 7z's error line for each to fill a pipe.
+        /// </summary>
+        public static void WriteManyFiles(string dir)
+        {
+            for (int i = 0; i < 2000; i++)
+                File.WriteAllText(Path.Combine(dir, "file" + i + ".txt"), "x");
+        }
+
+        /// <summary>
         /// Runs a tool such as 7z and fails on a non-zero exit code.
         /// </summary>
         public static void Tool(string fileName, string arguments, string workingDir = null)

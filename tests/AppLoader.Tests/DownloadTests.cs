@@ -133,6 +133,22 @@ namespace AppLoader.Tests
         }
 
         [Fact]
+        public void WrongPasswordShowsTheErrorAndStartsNothing()
+        {
+            using (var run = new AppLoaderRun())
+            {
+                var dir = AppLoaderRun.NewDir();
+                AppLoaderRun.WriteScript(dir, "app");
+                AppLoaderRun.WriteManyFiles(dir);
+                AppLoaderRun.Tool("7z", "a -psecret \"" + Path.Combine(run.ServedDir, "demo.zip") + "\" app.exe *.txt", dir);
+
+                var result = run.Run(run.Address + "demo.zip /p:wrong");
+
+                Assert.StartsWith("解压失败，ERROR: Wrong password", Assert.Single(result.Messages));
+            }
+        }
+
+        [Fact]
         public void AppFolderWithoutOneExeIsShownInExplorer()
         {
             using (var run = new AppLoaderRun())

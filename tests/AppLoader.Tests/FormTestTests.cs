@@ -18,9 +18,11 @@ namespace AppLoader.Tests
                 File.WriteAllText(Path.Combine(dir, "readme.txt"), "readme");
                 var zip = Path.Combine(dir, "t.zip");
                 AppLoaderRun.Tool("7z", "a -ppw t.zip app.exe readme.txt", dir);
+                AppLoaderRun.WriteManyFiles(dir);
+                AppLoaderRun.Tool("7z", "a -ppw many.zip *.txt", dir);
 
                 var listed = run.Run("/test", keys: new[] { "type " + zip, "key Tab", "type pw", "key Return" }, until: output => output.Contains(":readme.txt]"));
-                var refused = run.Run("/test", keys: new[] { "type " + zip, "key Tab", "type wrong", "key Return" });
+                var refused = run.Run("/test", keys: new[] { "type " + Path.Combine(dir, "many.zip"), "key Tab", "type wrong", "key Return" });
 
                 Assert.Contains("GetItemText (object)(this:", listed.Output);
                 Assert.Contains(":app.exe]", listed.Output);

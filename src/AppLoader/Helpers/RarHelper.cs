@@ -35,13 +35,16 @@ namespace AppLoader.Helpers
             process.StartInfo.UseShellExecute = false;
 
             process.Start();
-            // Standard error is read only after the process exits. Any line there fails the call,
-            // and the first line becomes the exception message.
+            // Standard error is read to its end before waiting for exit, so a full pipe can't
+            // stop rar.exe. Any line there fails the call, and the first line becomes the
+            // exception message.
+            var error = new StringReader(process.StandardError.ReadToEnd());
             process.WaitForExit();
+            process.Close();
 
-            while (!process.StandardError.EndOfStream)
+            while (error.Peek() != -1)
             {
-                var line = process.StandardError.ReadLine();
+                var line = error.ReadLine();
                 throw new System.Exception(line);
             }
         }
@@ -54,6 +57,7 @@ namespace AppLoader.Helpers
             UnZip(inputFile, tempDir, password);
 
             var fileList = Directory.GetFiles(tempDir).Select(s => Path.GetFileName(s)).ToList();
+            Directory.Delete(tempDir, true);
 
             return fileList;
         }

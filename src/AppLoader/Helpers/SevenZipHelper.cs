@@ -51,15 +51,17 @@ namespace AppLoader.Helpers
             process.StartInfo.UseShellExecute = false;
 
             process.Start();
-            // Waiting for exit first means the whole error output is available before it is
-            // checked.
+            // Standard error is read to its end before waiting for exit, so a full pipe can't
+            // stop 7z; the whole error output is checked once it has exited.
+            var error = new StringReader(process.StandardError.ReadToEnd());
             process.WaitForExit();
+            process.Close();
 
             // Any text on standard error, even a warning, fails extraction, and its first line
             // becomes the message.
-            while (!process.StandardError.EndOfStream)
+            while (error.Peek() != -1)
             {
-                var line = process.StandardError.ReadLine();
+                var line = error.ReadLine();
                 throw new System.Exception(line);
             }
         }
@@ -74,6 +76,7 @@ namespace AppLoader.Helpers
             UnZip(inputFile, tempDir, password);
 
             var fileList = Directory.GetFiles(tempDir).Select(s => Path.GetFileName(s)).ToList();
+            Directory.Delete(tempDir, true);
 
             return fileList;
         }
@@ -98,19 +101,25 @@ namespace AppLoader.Helpers
             process.StartInfo.UseShellExecute = false;
 
             process.Start();
+            // Standard error is read on another thread while standard output is read here, so
+            // neither pipe can fill up and stop 7z.
+            var errorText = process.StandardError.ReadToEndAsync();
+            var output = new StringReader(process.StandardOutput.ReadToEnd());
+            var error = new StringReader(errorText.Result);
             process.WaitForExit();
+            process.Close();
 
             // Error lines are echoed to the console before the first one is raised.
-            while (!process.StandardError.EndOfStream)
+            while (error.Peek() != -1)
             {
-                var line = process.StandardError.ReadLine();
+                var line = error.ReadLine();
                 System.Console.WriteLine(line);
                 throw new System.Exception(line);
             }
 
-            while (!process.StandardOutput.EndOfStream)
+            while (output.Peek() != -1)
             {
-                var line = process.StandardOutput.ReadLine();
+                var line = output.ReadLine();
                 System.Console.WriteLine(line);
                 // Data after the end of the archive also counts as a failed test, even when
                 // nothing reaches standard error.
