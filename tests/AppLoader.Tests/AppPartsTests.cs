@@ -5,7 +5,7 @@ using Xunit;
 namespace AppLoader.Tests
 {
     /// <summary>
-    /// Job 8, the .appparts list of split archive parts, and job 11, download only.
+    /// The .appparts list of split archive parts, and download only.
     /// </summary>
     public class AppPartsTests
     {

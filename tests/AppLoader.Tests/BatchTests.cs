@@ -4,7 +4,7 @@ using Xunit;
 namespace AppLoader.Tests
 {
     /// <summary>
-    /// Job 16, a local .bats file run by FrmBatch, and an app started through its AppLoader.bats.
+    /// A local .bats file run by FrmBatch, and an app started through its AppLoader.bats.
     /// </summary>
     public class BatchTests
     {

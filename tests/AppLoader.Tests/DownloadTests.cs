@@ -6,7 +6,7 @@ using Xunit;
 namespace AppLoader.Tests
 {
     /// <summary>
-    /// Jobs 1 to 6 and 15: an address is downloaded, unpacked, initialised and started.
+    /// An address is downloaded, unpacked, initialised and started.
     /// </summary>
     public class DownloadTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 namespace AppLoader.Tests
 {
     /// <summary>
-    /// Job 17: /test opens FormTest, whose 测试 button tries an archive and lists its files.
+    /// /test opens FormTest, whose 测试 button tries an archive and lists its files.
     /// </summary>
     public class FormTestTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 namespace AppLoader.Tests
 {
     /// <summary>
-    /// FrmSelect, the dialog that jobs 10 and 11 open to pick a version.
+    /// FrmSelect, the dialog that the version switch and download only open to pick a version.
     /// </summary>
     public class FrmSelectTests
     {
