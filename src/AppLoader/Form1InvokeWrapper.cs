@@ -8,49 +8,49 @@ namespace AppLoader
 {
 	internal class Form1InvokeWrapper : IForm1View, IForm
 	{
-        private IForm1View form1View1;
+        private IForm1View form1View;
 		public Form1InvokeWrapper(IForm1View form1View)
         {
-            form1View1 = form1View;
+            this.form1View = form1View;
         }
 
         public void SetUrlText(string url)
         {
-            InvokeIfNeed(new Action<string>(form1View1.SetUrlText), url);
+            InvokeIfNeed(new Action<string>(form1View.SetUrlText), url);
         }
         public void SetAppTitle(string title)
         {
-            InvokeIfNeed(new Action<string>(form1View1.SetAppTitle), title);
+            InvokeIfNeed(new Action<string>(form1View.SetAppTitle), title);
         }
         public void SetSpeedText(string title)
         {
-            InvokeIfNeed(new Action<string>(form1View1.SetSpeedText), title);
+            InvokeIfNeed(new Action<string>(form1View.SetSpeedText), title);
         }
         public void SetStatusText(string title)
         {
-            InvokeIfNeed(new Action<string>(form1View1.SetStatusText), title);
+            InvokeIfNeed(new Action<string>(form1View.SetStatusText), title);
         }
         public void SetProgress(double progress)
         {
-            InvokeIfNeed(new Action<double>(form1View1.SetProgress), progress);
+            InvokeIfNeed(new Action<double>(form1View.SetProgress), progress);
         }
         public void SetProgressText(string title)
         {
-            InvokeIfNeed(new Action<string>(form1View1.SetProgressText), title);
+            InvokeIfNeed(new Action<string>(form1View.SetProgressText), title);
         }
         public void Hide()
         {
-            InvokeIfNeed(new Action(form1View1.Hide));
+            InvokeIfNeed(new Action(form1View.Hide));
         }
         public void ShowErrorMsg(string msg)
         {
-            InvokeIfNeed(new Action<string>(form1View1.ShowErrorMsg), msg);
+            InvokeIfNeed(new Action<string>(form1View.ShowErrorMsg), msg);
         }
         private void InvokeIfNeed(Delegate method, params object[] args)
         {
-            if (form1View1.InvokeRequired)
+            if (form1View.InvokeRequired)
             {
-                ((IForm)form1View1).Invoke(method, args);
+                ((IForm)form1View).Invoke(method, args);
             }
             else
             {
@@ -58,16 +58,16 @@ namespace AppLoader
             }
         }
 
-        public bool InvokeRequired => form1View1.InvokeRequired;
+        public bool InvokeRequired => form1View.InvokeRequired;
 
         public object Invoke(Delegate method)
         {
-            return ((IForm)form1View1).Invoke(method);
+            return ((IForm)form1View).Invoke(method);
         }
 
         public object Invoke(Delegate method, params object[] args)
         {
-            return ((IForm)form1View1).Invoke(method, args);
+            return ((IForm)form1View).Invoke(method, args);
         }
     }
 }

@@ -19,12 +19,12 @@ namespace AppLoader
 		/// <summary>
 		/// 输入文件路径。如果是github下载，则是github的url；如果是appparts文件，则是appparts的本地路径
 		/// </summary>
-		string url1;
+		string inputUrl;
 		/// <summary>
 		/// 真实文件路径。如果是github下载，则是github真实的下载路径；如果是appparts文件，则是appparts的本地路径
 		/// </summary>
-		string url2;
-		string password1;
+		string downloadUrl;
+		string password;
 		DownloadSpeedHelper2 downloadSpeedHelper;
 		public bool RunFileAfterDownloaded { get; set; } = true;
 		/// <summary>
@@ -37,23 +37,23 @@ namespace AppLoader
 		public bool IsChangeAppVersion = false;
 		string extractDir;
 		string localFile;
-		IForm1View form1View1;
+		IForm1View form1View;
 		ZipManager zipManager = new ZipManager();
 
 
 		public Form1Presenter(IForm1View form1View, string url, string password)
         {
-            form1View1 = form1View;
-            password1 = password;
-			url1 = url;
-			url2 = url; //默认url2和url相同
+            this.form1View = form1View;
+            this.password = password;
+			inputUrl = url;
+			downloadUrl = url; //默认downloadUrl和url相同
             extractDir = LoaderFunction.GenerateLocalDirName(url);
             localFile = LoaderFunction.GenerateDownloadFileName(url);
 		}
 
         public void Initialize()
         {
-            form1View1.SetUrlText(url1);
+            form1View.SetUrlText(inputUrl);
 			if (IsOnlyDownloaded)
 			{
 				DownloadApps();
@@ -144,11 +144,11 @@ namespace AppLoader
 		/// </summary>
 		private void StartApps()
 		{
-			form1View1.Hide();
+			form1View.Hide();
 			if (RunFileAfterDownloaded) //如果要打开
 			{
                 bool isloaderFileRuned;
-                var loaderFile = LoaderFunction.LoadFile("AppLoader", url1, out isloaderFileRuned);
+                var loaderFile = LoaderFunction.LoadFile("AppLoader", inputUrl, out isloaderFileRuned);
                 if (!isloaderFileRuned) //如果没有运行过
                 {
                     //执行exe文件
@@ -158,7 +158,7 @@ namespace AppLoader
                     }
                     else //如果到这里，说明没有找到exe文件；有可能是 github 上zip下载，格式不统一，那么，打开解压目录
                     {
-                        var dir = LoaderFunction.GenerateLocalDirName(url1);
+                        var dir = LoaderFunction.GenerateLocalDirName(inputUrl);
 
                         Process.Start("explorer.exe", "\"" + dir + "\"");
                     }
@@ -217,7 +217,7 @@ namespace AppLoader
 		private void DownloadApps()
 		{
 			int versionCount = 0; //版本数量
-			var reallyUrl = url1; //url1:url文件格式带转移字符，reallyUrl: 真正下载路径
+			var reallyUrl = inputUrl; //inputUrl:url文件格式带转移字符，reallyUrl: 真正下载路径
 			if (IsGiteeReleasePageUrl(reallyUrl)) //如果是gitee的release页面
 			{
 				System.Net.WebClient wc = new System.Net.WebClient();
@@ -225,7 +225,7 @@ namespace AppLoader
 				var match = System.Text.RegularExpressions.Regex.Match(str, @"href=""(.*?/attach_files/.*?)""");
 				reallyUrl = "https://gitee.com" + match.Groups[1].Value;
 				localFile = LoaderFunction.GenerateDownloadFileName(reallyUrl);
-				form1View1.SetUrlText(reallyUrl);
+				form1View.SetUrlText(reallyUrl);
 			}
 			else if (IsAppVersFile(reallyUrl)) //如果是.appvers格式，需要选择下载版本
 			{
@@ -247,11 +247,11 @@ namespace AppLoader
 											 //如果不止一个版本
 					if (lines.Length > 1)
 					{
-						((IForm)form1View1).Invoke(new Action(() =>
+						((IForm)form1View).Invoke(new Action(() =>
 						{
 							var frmSel = new FrmSelect(lines); //弹出选择框
 							frmSel.Text = "请选择app版本";
-							frmSel.Owner = form1View1 as System.Windows.Forms.Form;
+							frmSel.Owner = form1View as System.Windows.Forms.Form;
 							if (frmSel.ShowDialog() == System.Windows.Forms.DialogResult.OK) //选择了
 								urlFirstLine = frmSel.SelectedFile; //记录下用户选择的url
 							else
@@ -263,14 +263,14 @@ namespace AppLoader
 				{
 					if (lines.Length < 1)
 					{
-						this.form1View1.ShowErrorMsg("没有可选版本！");
+						this.form1View.ShowErrorMsg("没有可选版本！");
 						Environment.Exit(0);
 					}
-					((IForm)form1View1).Invoke(new Action(() =>
+					((IForm)form1View).Invoke(new Action(() =>
 					{
 						var frmSel = new FrmSelect(lines); //弹出选择框
 						frmSel.Text = "请选择app版本";
-						frmSel.Owner = form1View1 as System.Windows.Forms.Form;
+						frmSel.Owner = form1View as System.Windows.Forms.Form;
 						if (frmSel.ShowDialog() == System.Windows.Forms.DialogResult.OK) //选择了
 							urlFirstLine = frmSel.SelectedFile; //记录下用户选择的url
 						else
@@ -280,14 +280,14 @@ namespace AppLoader
 					string dir = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), extractDir);
 					if (Directory.Exists(dir))
 					{
-						form1View1.SetStatusText("正在清理目录");
+						form1View.SetStatusText("正在清理目录");
 						try
 						{
 							Directory.Delete(dir, true);
 						}
 						catch (Exception)
 						{
-							form1View1.ShowErrorMsg("清理目录失败，请手动清理后重试！");
+							form1View.ShowErrorMsg("清理目录失败，请手动清理后重试！");
 							ExplorerUtil.LocateInExplorer(dir);
 							Environment.Exit(0);
 						}
@@ -297,32 +297,32 @@ namespace AppLoader
 				{
 					if (lines.Length < 1)
 					{
-						this.form1View1.ShowErrorMsg("没有可选版本！");
+						this.form1View.ShowErrorMsg("没有可选版本！");
 						Environment.Exit(0);
 					}
 					urlFirstLine = lines[0]; //记录下第一个app版本目录url
 				}
 
 				reallyUrl = GetSwitchedGithubDownloadUrl(urlFirstLine);
-				form1View1.SetUrlText(reallyUrl);
+				form1View.SetUrlText(reallyUrl);
 			}
 			else if (IsGithubAttachementDownloadUrl(reallyUrl))
 			{
 				reallyUrl = GetSwitchedGithubDownloadUrl(reallyUrl);
-				form1View1.SetUrlText(reallyUrl);
+				form1View.SetUrlText(reallyUrl);
 			}
 
-			url2 = reallyUrl; //记录下真实下载地址
+			downloadUrl = reallyUrl; //记录下真实下载地址
 
 			var downType = GetConfigValue("DownloadType");
 			var downClient = DownloaderManager.GetDownloaderOrDefault(downType);
 			if (versionCount > 1)
 			{
-				form1View1.SetAppTitle(string.Format("Apploader - by {0} ({1}个版本)", downClient.Type, versionCount));
+				form1View.SetAppTitle(string.Format("Apploader - by {0} ({1}个版本)", downClient.Type, versionCount));
 			}
 			else
 			{
-				form1View1.SetAppTitle("Apploader - by " + downClient.Type);
+				form1View.SetAppTitle("Apploader - by " + downClient.Type);
 			}
 
 			downClient.DownloadProgressChanged += Client_DownloadProgressChanged;
@@ -330,16 +330,16 @@ namespace AppLoader
 
 			downClient.DownloadFileAsync(new Uri(reallyUrl), localFile);
 			downloadSpeedHelper?.Stop();
-			downloadSpeedHelper = new DownloadSpeedHelper2(form1View1.SetSpeedText);
+			downloadSpeedHelper = new DownloadSpeedHelper2(form1View.SetSpeedText);
 			downloadSpeedHelper.Start();
-			this.form1View1.SetStatusText("正在下载");
+			this.form1View.SetStatusText("正在下载");
 		}
 		private void Client_DownloadProgressChanged(object sender, MyDownloadProgressChangedEventArgs e)
 		{
 			downloadSpeedHelper?.BytesReceived(e.BytesReceived);
 
-			this.form1View1.SetProgress(e.ProgressPercentage);
-			this.form1View1.SetProgressText(ByteHelper.BytesToDisplayString(e.BytesReceived) + "/" + ByteHelper.BytesToDisplayString(e.TotalBytesToReceive));
+			this.form1View.SetProgress(e.ProgressPercentage);
+			this.form1View.SetProgressText(ByteHelper.BytesToDisplayString(e.BytesReceived) + "/" + ByteHelper.BytesToDisplayString(e.TotalBytesToReceive));
 		}
 		private void Client_DownloadFileCompleted(object sender, MyAsyncCompletedEventArgs e)
 		{
@@ -347,12 +347,12 @@ namespace AppLoader
 
 			if (e.Error != null)
 			{
-				this.form1View1.ShowErrorMsg("下载失败，" + e.Error.Message);
+				this.form1View.ShowErrorMsg("下载失败，" + e.Error.Message);
 				Environment.Exit(0);
 			}
 			else
 			{
-				this.form1View1.SetStatusText("下载完成");
+				this.form1View.SetStatusText("下载完成");
 				if (IsOnlyDownloaded)
 				{
 					var dir = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), extractDir);
@@ -386,7 +386,7 @@ namespace AppLoader
 						}
 						catch (Exception ex)
 						{
-							this.form1View1.ShowErrorMsg("解压失败，" + ex.Message);
+							this.form1View.ShowErrorMsg("解压失败，" + ex.Message);
 							Environment.Exit(0);
 						}
                         //最后启动.exe或打开解压目录
@@ -433,7 +433,7 @@ namespace AppLoader
 			try
 			{
 				//重命名
-				var fname = Path.GetFileNameWithoutExtension(url2) + "_" + DateTime.Now.Ticks.ToString();
+				var fname = Path.GetFileNameWithoutExtension(downloadUrl) + "_" + DateTime.Now.Ticks.ToString();
 				var exname = GetFileRealExt(file);
 				var dir = Path.GetDirectoryName(file);
 				var newFile = Path.Combine(dir, fname + exname);//重命名
@@ -480,7 +480,7 @@ namespace AppLoader
 		/// <param name="localDirFullPath"></param>
 		private void HandleAppPartsFile(string localDirFullPath)
 		{
-			form1View1.SetStatusText("正在下载");
+			form1View.SetStatusText("正在下载");
 			var lines = File.ReadAllLines(localFile, Encoding.UTF8).ToList(); //得到.appparts文件的所有内容，即分割文件的url列表
 			string localTmpFile = null;
 
@@ -498,12 +498,12 @@ namespace AppLoader
 				var tmpFileName = Path.Combine(localDirFullPath, Path.GetFileName(HttpUtility.UrlDecode(Path.GetFileName(url)))); //临时文件，文件名保持与url一致
 				if (!IsPathInsideDir(localDirFullPath, tmpFileName))
 				{
-					this.form1View1.ShowErrorMsg("文件名无效：" + url);
+					this.form1View.ShowErrorMsg("文件名无效：" + url);
 					Environment.Exit(0);
 				}
 				if (localTmpFile == null)
 					localTmpFile = tmpFileName;
-				form1View1.SetUrlText((i + 1) + "/" + lines.Count);
+				form1View.SetUrlText((i + 1) + "/" + lines.Count);
 
 				var downType = GetConfigValue("DownloadType");
 				var downClient = DownloaderManager.GetDownloaderOrDefault(downType);
@@ -513,7 +513,7 @@ namespace AppLoader
 				{
 					if (v2.Error != null)
 					{
-						this.form1View1.ShowErrorMsg("下载失败：" + v2.Error.Message);
+						this.form1View.ShowErrorMsg("下载失败：" + v2.Error.Message);
 						hasError = true;
 					}
 					are.Set();
@@ -522,7 +522,7 @@ namespace AppLoader
 				downClient.DownloadFileAsync(new Uri(url), tmpFileName);
 
 				downloadSpeedHelper?.Stop();
-				downloadSpeedHelper = new AppLoader.Helpers.DownloadSpeedHelper2(form1View1.SetSpeedText);
+				downloadSpeedHelper = new AppLoader.Helpers.DownloadSpeedHelper2(form1View.SetSpeedText);
 				downloadSpeedHelper.Start();
 				are.WaitOne();
 
@@ -539,10 +539,10 @@ namespace AppLoader
 			else
 			{
 				//解压app.zip文件
-				form1View1.SetStatusText("正在解压");
-				SevenZipHelper.UnZip(localTmpFile, localDirFullPath, password1);
+				form1View.SetStatusText("正在解压");
+				SevenZipHelper.UnZip(localTmpFile, localDirFullPath, password);
 				DeleteFileNoError(localFile); //删除.appparts文件，启动时不再把它当作要运行的文件
-				HandleAppInitFile(form1View1, localDirFullPath);
+				HandleAppInitFile(form1View, localDirFullPath);
 			}
 		}
 
@@ -559,14 +559,14 @@ namespace AppLoader
 				|| ZipRecognitionUtil.IsRarFile(localFile))
             {
                 //解压文件
-                form1View1.SetStatusText("正在解压");
+                form1View.SetStatusText("正在解压");
                 
-				zipManager.UnZipFile(localFile, extractDir, password1);
+				zipManager.UnZipFile(localFile, extractDir, password);
 				
 				//删除压缩文件
 				DeleteFileNoError(localFile);
 
-				HandleAppInitFile(form1View1, localDirFullPath);
+				HandleAppInitFile(form1View, localDirFullPath);
 
 			}
 		}
