@@ -50,7 +50,7 @@ namespace AppLoader
         {
             if (form1View.InvokeRequired)
             {
-                ((IForm)form1View).Invoke(method, args);
+                form1View.Invoke(method, args);
             }
             else
             {
@@ -62,12 +62,12 @@ namespace AppLoader
 
         public object Invoke(Delegate method)
         {
-            return ((IForm)form1View).Invoke(method);
+            return form1View.Invoke(method);
         }
 
         public object Invoke(Delegate method, params object[] args)
         {
-            return ((IForm)form1View).Invoke(method, args);
+            return form1View.Invoke(method, args);
         }
     }
 }

@@ -247,7 +247,7 @@ namespace AppLoader
 											 //如果不止一个版本
 					if (lines.Length > 1)
 					{
-						((IForm)form1View).Invoke(new Action(() =>
+						form1View.Invoke(new Action(() =>
 						{
 							var frmSel = new FrmSelect(lines); //弹出选择框
 							frmSel.Text = "请选择app版本";
@@ -266,7 +266,7 @@ namespace AppLoader
 						this.form1View.ShowErrorMsg("没有可选版本！");
 						Environment.Exit(0);
 					}
-					((IForm)form1View).Invoke(new Action(() =>
+					form1View.Invoke(new Action(() =>
 					{
 						var frmSel = new FrmSelect(lines); //弹出选择框
 						frmSel.Text = "请选择app版本";
@@ -522,7 +522,7 @@ namespace AppLoader
 				downClient.DownloadFileAsync(new Uri(url), tmpFileName);
 
 				downloadSpeedHelper?.Stop();
-				downloadSpeedHelper = new AppLoader.Helpers.DownloadSpeedHelper2(form1View.SetSpeedText);
+				downloadSpeedHelper = new DownloadSpeedHelper2(form1View.SetSpeedText);
 				downloadSpeedHelper.Start();
 				are.WaitOne();
 
