@@ -78,23 +78,23 @@ namespace AppLoader
             }
 
             // By default the file is run after download and all other switches are off.
-            bool reight_runFile = true;
-            bool reight_mini = false;
-            bool reight_onlyDownload = false;
-            bool reight_changeAppVersion = false;
+            bool runFileAfterDownloaded = true;
+            bool isMini = false;
+            bool isOnlyDownloaded = false;
+            bool isChangeAppVersion = false;
 
             // A switch is on only for "true" in any letter case. Any other value turns it off, so
             // "/runFile:yes" disables running.
             if (runFile != null)
-                reight_runFile = runFile.ToLower() == "true".ToLower();
+                runFileAfterDownloaded = runFile.ToLower() == "true";
             if (mini != null)
-                reight_mini = mini.ToLower() == "true".ToLower();
+                isMini = mini.ToLower() == "true";
             if (onlyDownload != null)
-                reight_onlyDownload = onlyDownload.ToLower() == "true".ToLower();
+                isOnlyDownloaded = onlyDownload.ToLower() == "true";
             if (changeAppVersion != null)
-                reight_changeAppVersion = changeAppVersion.ToLower() == "true".ToLower();
+                isChangeAppVersion = changeAppVersion.ToLower() == "true";
 
-            Application.Run(new Form1(url, password, reight_runFile, reight_mini, reight_onlyDownload, reight_changeAppVersion));
+            Application.Run(new Form1(url, password, runFileAfterDownloaded, isMini, isOnlyDownloaded, isChangeAppVersion));
         }
     }
 }
