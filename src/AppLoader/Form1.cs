@@ -97,14 +97,14 @@ namespace AppLoader
                 this.Text = this.Text + " (仅下载)";
         }
 
-        public void SetSpeedText(string title)
+        public void SetSpeedText(string text)
         {
-            lblSpeed.Text = title;
+            lblSpeed.Text = text;
         }
 
-        public void SetStatusText(string title)
+        public void SetStatusText(string text)
         {
-            labelInfo.Text = title;
+            labelInfo.Text = text;
         }
 
         public void SetProgress(double progress)
@@ -121,9 +121,9 @@ namespace AppLoader
             progressBar1.Value = (int)progressValue;
         }
 
-        public void SetProgressText(string title)
+        public void SetProgressText(string text)
         {
-            lblRecvAndTotalSize.Text = title;
+            lblRecvAndTotalSize.Text = text;
         }
 
         void IForm1View.Hide()

@@ -22,21 +22,21 @@ namespace AppLoader
         {
             InvokeIfNeed(new Action<string>(form1View.SetAppTitle), title);
         }
-        public void SetSpeedText(string title)
+        public void SetSpeedText(string text)
         {
-            InvokeIfNeed(new Action<string>(form1View.SetSpeedText), title);
+            InvokeIfNeed(new Action<string>(form1View.SetSpeedText), text);
         }
-        public void SetStatusText(string title)
+        public void SetStatusText(string text)
         {
-            InvokeIfNeed(new Action<string>(form1View.SetStatusText), title);
+            InvokeIfNeed(new Action<string>(form1View.SetStatusText), text);
         }
         public void SetProgress(double progress)
         {
             InvokeIfNeed(new Action<double>(form1View.SetProgress), progress);
         }
-        public void SetProgressText(string title)
+        public void SetProgressText(string text)
         {
-            InvokeIfNeed(new Action<string>(form1View.SetProgressText), title);
+            InvokeIfNeed(new Action<string>(form1View.SetProgressText), text);
         }
         public void Hide()
         {

@@ -6,13 +6,13 @@ namespace AppLoader
 
         void SetAppTitle(string title);
 
-        void SetSpeedText(string title);
+        void SetSpeedText(string text);
 
-        void SetStatusText(string title);
+        void SetStatusText(string text);
 
         void SetProgress(double progress);
 
-        void SetProgressText(string title);
+        void SetProgressText(string text);
 
         void Hide();
 
