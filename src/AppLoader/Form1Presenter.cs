@@ -509,11 +509,11 @@ namespace AppLoader
 				var downClient = DownloaderManager.GetDownloaderOrDefault(downType);
 
 				downClient.DownloadProgressChanged += Client_DownloadProgressChanged;
-				downClient.DownloadFileCompleted += (v1, v2) =>
+				downClient.DownloadFileCompleted += (sender, e) =>
 				{
-					if (v2.Error != null)
+					if (e.Error != null)
 					{
-						this.form1View.ShowErrorMsg("下载失败：" + v2.Error.Message);
+						this.form1View.ShowErrorMsg("下载失败：" + e.Error.Message);
 						hasError = true;
 					}
 					are.Set();
