@@ -14,28 +14,26 @@ namespace AppLoader.Helpers
         /// </summary>
         static string _7zExeFilePath = null;
 
-        static void Release7ZipFiles()
+        static void Set7ZipExeFilePath()
         {
             string appPath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
-            string _7zFile = Path.Combine(appPath, "bin", "7z", "7z.exe");
-
-            _7zExeFilePath = _7zFile;
+            _7zExeFilePath = Path.Combine(appPath, "bin", "7z", "7z.exe");
         }
 
-        static void Release7ZipFilesIfNeeded()
+        static void Set7ZipExeFilePathIfNeeded()
         {
             // The path is resolved again when unset or when the file is missing. It always
             // resolves to the same location, so a missing 7z.exe still fails when the process
             // starts.
             if (string.IsNullOrWhiteSpace(_7zExeFilePath) || !File.Exists(_7zExeFilePath))
             {
-                Release7ZipFiles();
+                Set7ZipExeFilePath();
             }
         }
 
         public static void UnZip(string inputFile, string outputDir, string password = null)
         {
-            Release7ZipFilesIfNeeded();
+            Set7ZipExeFilePathIfNeeded();
 
             Process process = new Process();
             process.StartInfo.FileName = _7zExeFilePath;
@@ -68,7 +66,7 @@ namespace AppLoader.Helpers
 
         public static List<string> GetZipFilePathList(string inputFile, string password = null)
         {
-            Release7ZipFilesIfNeeded();
+            Set7ZipExeFilePathIfNeeded();
 
             var tempDir = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString());
             // Extracts into a new GUID-named folder under the temp path and returns only top-level
@@ -83,7 +81,7 @@ namespace AppLoader.Helpers
 
         public static void TestZipFile(string inputFile, string password = null)
         {
-            Release7ZipFilesIfNeeded();
+            Set7ZipExeFilePathIfNeeded();
 
             Process process = new Process();
             process.StartInfo.FileName = _7zExeFilePath;
